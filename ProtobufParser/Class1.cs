@@ -62,7 +62,7 @@ namespace ProtobufParser {
                 case WireFormat.WireType.LengthDelimited:
                     return ReadLengthDelimited(input.ReadBytes().ToByteArray());
             }
-            throw new InvalidDataException("Wire type " + (int)wireType + " is not read");
+            throw new IOException("Wire type " + (int)wireType + " is not read");
         }
 
         /*Every reading that holds when alternates are shown, else the plain one*/
