@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Windows.Forms;
 using Claunia.PropertyList;
 using Google.Protobuf;
 using Xunit;
@@ -66,10 +67,14 @@ namespace Mushy2.Tests {
             Assert.Equal(1, Count(tree, "NSDictionaryClass"));
 
             Host.Click(deserializer, "btnUIDEmbed");
+            Assert.False(Host.Field<ToolStripMenuItem>(deserializer, "btnUIDFloat").Checked);
             tree = Host.Tree(deserializer);
             Assert.DoesNotContain("ShowUID('/", tree);
             Assert.Equal(2, Count(tree, "NSDictionaryClass"));
             Assert.Equal(2, Count(tree, "someKey"));
+            Host.Click(deserializer, "btnUIDFloat");
+            Assert.False(Host.Field<ToolStripMenuItem>(deserializer, "btnUIDEmbed").Checked);
+            Assert.Contains("HideUID('');\">3</td>", Host.Tree(deserializer));
 
             string xml = "<?xml version=\"1.0\"?><plist version=\"1.0\"><dict><key>$objects</key><array><string>$null</string>"
                 + "<dict><key>$class</key><dict><key>CF$UID</key><integer>2</integer></dict></dict><string>Cls</string></array></dict></plist>";
