@@ -8,8 +8,6 @@ namespace Mushy2 {
 
         [STAThread]
         private static void Main(string[] args) {
-            Application.EnableVisualStyles();
-
             /*Ask for a file when none is named*/
             if (args.Length == 0) {
                 OpenFileDialog openFileDialog = new OpenFileDialog();
