@@ -1149,6 +1149,9 @@ namespace Mushy2 {
         }
 
         private void btnShowPBAlts_Click(object sender, EventArgs e) {
+            if (BG_Runner.IsBusy) {
+                return;
+            }
             if (btnShowPBAlts.Checked) {
                 btnShowPBAlts.Checked = false;
             }

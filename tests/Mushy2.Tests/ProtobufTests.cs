@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Claunia.PropertyList;
 using Google.Protobuf;
 using Xunit;
@@ -43,7 +44,11 @@ namespace Mushy2.Tests {
                 Assert.Contains(reading, tree);
             }
 
-            Host.Click(deserializer, "btnShowPBAlts");
+            /*A second click while the reparse runs is not taken*/
+            ToolStripItem alternates = Host.Field<ToolStripItem>(deserializer, "btnShowPBAlts");
+            alternates.PerformClick();
+            alternates.PerformClick();
+            Host.Wait(deserializer);
             tree = Host.Tree(deserializer);
             Assert.DoesNotContain(") uint", tree);
             foreach (string text in new[] { "0) 1", ">150<", "1) 2", ">1.5<", ">2.25<", ">hello<", "4) 5", ">7<", "5) 6", ">11<", ">12<", "FF FE" }) {
