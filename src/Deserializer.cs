@@ -258,8 +258,8 @@ namespace Mushy2 {
                 fullKeys.Add(parentPath + @"\" + ((string)keyObject));
             }
 
-            /*Check if Object is a Long type*/
-            else if (keyObject.GetType() == typeof(Int64)) {
+            /*Check if Object is a Long, int or byte type*/
+            else if (keyObject.GetType() == typeof(Int64) || keyObject.GetType() == typeof(Int32) || keyObject.GetType() == typeof(UInt32) || keyObject.GetType() == typeof(byte)) {
                 XMLTabBuilder();
                 xml.Append(@"<span style='color:#55FF00'>&ltinteger></span>" + keyObject.ToString() + @"<span style='color:#55FF00'>&lt/integer></span><br>" + "\n");
                 fullKeys.Add(parentPath + @"\" + (keyObject.ToString()));
@@ -272,8 +272,8 @@ namespace Mushy2 {
                 fullKeys.Add(parentPath + @"\" + (keyObject.ToString()));
             }
 
-            /*Check if Object is a double type*/
-            else if (keyObject.GetType() == typeof(double)) {
+            /*Check if Object is a double or float type*/
+            else if (keyObject.GetType() == typeof(double) || keyObject.GetType() == typeof(float)) {
                 XMLTabBuilder();
                 xml.Append(@"<span style='color:#3BB300'>&ltreal></span>" + keyObject.ToString() + @"<span style='color:#3BB300'>&lt/real></span><br>" + "\n");
                 fullKeys.Add(parentPath + @"\" + (keyObject.ToString()));
@@ -291,6 +291,12 @@ namespace Mushy2 {
                 XMLTabBuilder();
                 xml.Append(@"<span style='color:#008B8B'>&ltdate></span>" + keyObject.ToString() + @"<span style='color:#008B8B'>&lt/date></span><br>" + "\n");
                 fullKeys.Add(parentPath + @"\" + (keyObject.ToString()));
+            }
+
+            /*Check if Object is a UID keypair, written as its one-key dict*/
+            else if (keyObject.GetType() == typeof(KeyValuePair<string, Int64>)) {
+                KeyValuePair<string, Int64> uid = (KeyValuePair<string, Int64>)keyObject;
+                BuildAllKeys(parentPath, new Dictionary<object, object> { { uid.Key, uid.Value } });
             }
 
             /*Check if Object is a Dictionary type*/

@@ -65,6 +65,9 @@ namespace Mushy2.Tests {
             Assert.Contains("ShowUID('/%24objects/3');", tree);
             Assert.Contains("ShowUID('/%24objects/2');", tree);
             Assert.Equal(1, Count(tree, "NSDictionaryClass"));
+            string xml = Host.Xml(deserializer);
+            Assert.Contains("&ltkey></span>CF$UID<", xml);
+            Assert.Contains("&ltinteger></span>3<", xml);
 
             Host.Click(deserializer, "btnUIDEmbed");
             Assert.False(Host.Field<ToolStripMenuItem>(deserializer, "btnUIDFloat").Checked);
@@ -76,9 +79,10 @@ namespace Mushy2.Tests {
             Assert.False(Host.Field<ToolStripMenuItem>(deserializer, "btnUIDEmbed").Checked);
             Assert.Contains("HideUID('');\">3</td>", Host.Tree(deserializer));
 
-            string xml = "<?xml version=\"1.0\"?><plist version=\"1.0\"><dict><key>$objects</key><array><string>$null</string>"
+            xml = "<?xml version=\"1.0\"?><plist version=\"1.0\"><dict><key>$objects</key><array><string>$null</string>"
                 + "<dict><key>$class</key><dict><key>CF$UID</key><integer>2</integer></dict></dict><string>Cls</string></array></dict></plist>";
             Assert.Contains("ShowUID('/%24objects/2');", Host.Tree(Host.Load(Encoding.UTF8.GetBytes(xml))));
+
         }
 
         [Fact]

@@ -34,6 +34,8 @@ namespace Mushy2.Tests {
             foreach (string text in new[] { "0) ref", ">K<", "1) e", ">7<", "2) f", ">8<", "3) fl", ">1.5<", "4) d", ">" + new DateTime(2001, 1, 1).ToString() + "<", ">False<", ">True<" }) {
                 Assert.Contains(text, tree);
             }
+            Assert.Contains("&ltinteger></span>7<", Host.Xml(deserializer));
+            Assert.Contains("&ltreal></span>1.5<", Host.Xml(deserializer));
         }
 
         [Theory]
