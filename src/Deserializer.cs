@@ -121,6 +121,7 @@ namespace Mushy2 {
                 BuildRoot();
             }
             catch (Exception) {
+                serializationState = false;
                 BG_Runner.CancelAsync();
             }
 
@@ -931,7 +932,7 @@ namespace Mushy2 {
             html.Append(HTMLBlockAdder("", keyObject, "", forceDisplay, needle, false));
 
             /*Close out the tbody tag*/
-            html.Append("\t<tbody>\n");
+            html.Append("\t</tbody>\n");
 
             /*Close out the table tag*/
             html.Append("\t\t</table>\n");
@@ -1030,7 +1031,7 @@ namespace Mushy2 {
         }
 
         public void JumpToNode(string path) {
-            var element = webFloater.Document.GetElementById(path);
+            var element = webTreeView.Document.GetElementById(path);
 
             if (element != null) {
                 element.ScrollIntoView(true);
