@@ -33,6 +33,7 @@ namespace Mushy2 {
         private StringBuilder xml = new StringBuilder();
         private int xmlTabCount = 0;
         private object rootDictionary;
+        private HashSet<string> embeddingPaths = new HashSet<string>();
         private OpenFileDialog openFileDialog = new OpenFileDialog();
         private BackgroundWorker BG_Runner = new BackgroundWorker();
 
@@ -710,14 +711,16 @@ namespace Mushy2 {
                     currentPath = currentPath.Substring(0, currentPath.LastIndexOf('/')) + "/" + uidNumber.ToString();
                 }
 
-                /* Now, do we build html but float it or just jump HTML */
-                if (btnUIDEmbed.Checked) {
+                /* Now, do we build html but float it or just jump HTML (an object already being embedded above is jumped to) */
+                if (btnUIDEmbed.Checked && !embeddingPaths.Contains(currentPath)) {
                     htmlBlock.Append("\t\t\t" + "<tr>"
                         + "<td id=\"" + path + "/" + i.ToString() + "\" >");
          
                     var uidPair = type.GetMethod("FindKey").Invoke(instance, new object[] { Uri.UnescapeDataString(currentPath.TrimStart('/').Replace("/", @"\")), false });
                     if (uidPair != null) {
+                        embeddingPaths.Add(currentPath);
                         htmlBlock.Append(HTMLBlockAdder(currentPath, uidPair, defaultDisplay, forceDisplay, needle, isList));
+                        embeddingPaths.Remove(currentPath);
                     }
 
                     htmlBlock.Append("</td></tr>\n");

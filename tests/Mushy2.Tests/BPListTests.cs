@@ -83,6 +83,14 @@ namespace Mushy2.Tests {
                 + "<dict><key>$class</key><dict><key>CF$UID</key><integer>2</integer></dict></dict><string>Cls</string></array></dict></plist>";
             Assert.Contains("ShowUID('/%24objects/2');", Host.Tree(Host.Load(Encoding.UTF8.GetBytes(xml))));
 
+            /*An object that refers to itself is embedded once*/
+            NSDictionary node = new NSDictionary();
+            node.Add("self", new UID(1UL));
+            NSDictionary cyclic = new NSDictionary();
+            cyclic.Add("$objects", new NSArray(new NSString("$null"), node));
+            deserializer = Host.Load(BinaryPropertyListWriter.WriteToArray(cyclic));
+            Host.Click(deserializer, "btnUIDEmbed");
+            Assert.Contains("ShowUID('/%24objects/1');", Host.Tree(deserializer));
         }
 
         [Fact]
