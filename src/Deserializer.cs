@@ -1009,17 +1009,15 @@ namespace Mushy2 {
                 /*First show the panel*/
                 pnlFloatingPanel.Visible = true;
 
-                /*Grab a reference to where this was called by this object*/
-                object sender = this;
                 int totalOffsetTop = 0;
                 int totalOffsetLeft = 0;
 
-                totalOffsetTop += ((Deserializer)sender).Parent.Parent.Parent.Top;
-                totalOffsetLeft += ((Deserializer)sender).Parent.Parent.Parent.Left;
+                totalOffsetTop += Parent.Parent.Parent.Top;
+                totalOffsetLeft += Parent.Parent.Parent.Left;
 
                 /*Check if we're the type that screws up the left offset*/
-                if (((Deserializer)sender).Parent.GetType() == typeof(SplitterPanel)) {
-                    totalOffsetLeft += ((SplitContainer)((Deserializer)sender).Parent.Parent).SplitterDistance;
+                if (Parent.GetType() == typeof(SplitterPanel)) {
+                    totalOffsetLeft += ((SplitContainer)Parent.Parent).SplitterDistance;
                 }
 
                 /*set it under the mouse but a little high so we don't trigger mouse_off*/
