@@ -204,7 +204,7 @@ namespace Mushy2 {
                     fullKeys.Add(parentPath + @"\" + (string)item.Key);
 
                     /*Recursive call to self with new key*/
-                    BuildAllKeys(parentPath + @"\" + (string)item.Key, (object)item.Value);
+                    BuildAllKeys(parentPath + @"\" + (string)item.Key, item.Value);
                     xmlTabCount--;
                 }
                 xmlTabCount--;
@@ -230,7 +230,7 @@ namespace Mushy2 {
                     /*Add new path to list of everything*/
                     fullKeys.Add(parentPath + @"\" + item.Key.ToString());
 
-                    BuildAllKeys(parentPath + @"\" + item.Key.ToString(), (object)item.Value);
+                    BuildAllKeys(parentPath + @"\" + item.Key.ToString(), item.Value);
                     xmlTabCount--;
                 }
                 xmlTabCount--;
@@ -488,7 +488,7 @@ namespace Mushy2 {
                         }
 
                         htmlBlock.Append("\t" + @"<tr id=""" + path + "/" + key + "|c" + @""" style=""" + "display:" + childDefaultDisplay + ";" + @"""><td style=""padding-left:14px;"">" + "\n");
-                        htmlBlock.Append(HTMLBlockAdder(path + "/" + key, (object)item.Value, "", forceDisplay, needle, false));
+                        htmlBlock.Append(HTMLBlockAdder(path + "/" + key, item.Value, "", forceDisplay, needle, false));
                         htmlBlock.Append("\t</td></tr>\n");
 
                         htmlBlock.Append("\t</tbody>\n");
@@ -535,7 +535,7 @@ namespace Mushy2 {
                         }
 
                         htmlBlock.Append("\t" + @"<tr id=""" + path + "/" + item.Key.ToString() + "|c" + @""" style=""" + "display:" + childDefaultDisplay + ";" + @"""><td style=""padding-left:14px;"">" + "\n");
-                        htmlBlock.Append(HTMLBlockAdder(path + "/" + item.Key.ToString(), (object)item.Value, "", forceDisplay, needle, false));
+                        htmlBlock.Append(HTMLBlockAdder(path + "/" + item.Key.ToString(), item.Value, "", forceDisplay, needle, false));
                         htmlBlock.Append("\t</td></tr>\n");
 
                         htmlBlock.Append("\t</tbody>\n");
@@ -608,8 +608,8 @@ namespace Mushy2 {
                 string cellText = value.ToString();
 
                 if (needle != null) {
-                    if (value.ToString().IndexOf(needle) > -1) {
-                        int found = cellText.ToString().IndexOf(needle);
+                    if (cellText.IndexOf(needle) > -1) {
+                        int found = cellText.IndexOf(needle);
                         cellText = cellText.Insert(found + needle.Length, @"</span>");
                         cellText = cellText.Insert(found, @"<span id=""anchor_" + foundNeedles.ToString() + "\" style=\"background-color:#00FFFF;\">");
                         foundNeedles++;
@@ -731,7 +731,7 @@ namespace Mushy2 {
                         + "onmousedown=\"window.external.JumpToNode('" + currentPath + "');\" "
                         + " onmouseover=\"HighlightBlock('" + path + "/" + i.ToString() + "'); ShowUID('" + currentPath + "');\" "
                         + "onmouseout=\"DehighlightBlock('" + path + "/" + i.ToString() + "'); HideUID('');\">"
-                        + ((KeyValuePair<string, Int64>)value).Value.ToString() + "</td></tr>\n");
+                        + uidNumber.ToString() + "</td></tr>\n");
                 }
                 /*Continue to close the HTML*/
                 htmlBlock.Append("\t</tbody>\n");
@@ -776,7 +776,7 @@ namespace Mushy2 {
                 if (((Dictionary<string, Dictionary<string, object>>)value).Count > 0) {
                     /*Walk through each item of Dictionary, processing as needed*/
                     foreach (KeyValuePair<string, Dictionary<string, object>> item in (Dictionary<string, Dictionary<string, object>>)value) {
-                        string key = Uri.EscapeDataString(item.Key.ToString());
+                        string key = Uri.EscapeDataString(item.Key);
                         htmlBlock.Append("<table width=\"100%\" cellspacing=\"2\" border=\"0\" style=\""
                             + "border-left:medium solid #FF0000; display:" + defaultDisplay + ";"
                             + "\" id=\"" + path + "/" + key + "\" >\n");
@@ -784,7 +784,7 @@ namespace Mushy2 {
                         htmlBlock.Append("\t\t<tr>\n");
 
                         /*Build top of cell, with index number if selected*/
-                        string cellText = WebUtility.HtmlEncode(item.Key.ToString());
+                        string cellText = WebUtility.HtmlEncode(item.Key);
                         if (needle != null) {
                             if (cellText.IndexOf(needle, StringComparison.OrdinalIgnoreCase) > -1) {
                                 int found = cellText.IndexOf(needle, StringComparison.OrdinalIgnoreCase);
@@ -812,7 +812,7 @@ namespace Mushy2 {
 
 
                         htmlBlock.Append("\t" + @"<tr id=""" + path + "/" + key + "|c" + @""" style=""" + "display:" + childDefaultDisplay + ";" + @"""><td style=""padding-left:14px;"">" + "\n");
-                        htmlBlock.Append(HTMLBlockAdder(path + "/" + key, (object)item.Value, "", forceDisplay, needle, false));
+                        htmlBlock.Append(HTMLBlockAdder(path + "/" + key, item.Value, "", forceDisplay, needle, false));
                         htmlBlock.Append("\t</td></tr>\n");
 
                         htmlBlock.Append("\t</tbody>\n");
@@ -830,7 +830,7 @@ namespace Mushy2 {
                 if (((Dictionary<string, object>)value).Count > 0) {
                     /*Walk through each item of Dictionary, processing as needed*/
                     foreach (KeyValuePair<string, object> item in (Dictionary<string, object>)value) {
-                        string key = Uri.EscapeDataString(item.Key.ToString());
+                        string key = Uri.EscapeDataString(item.Key);
                         htmlBlock.Append("<table width=\"100%\" cellspacing=\"2\" border=\"0\" style=\""
                             + "border-left:medium solid #FF0000; display:" + defaultDisplay + ";"
                             + "\" id=\"" + path + "/" + key + "\" >\n");
@@ -838,7 +838,7 @@ namespace Mushy2 {
                         htmlBlock.Append("\t\t<tr>\n");
 
                         /*Build top of cell, with index number if selected*/
-                        string cellText = WebUtility.HtmlEncode(item.Key.ToString());
+                        string cellText = WebUtility.HtmlEncode(item.Key);
                         if (needle != null) {
                             if (cellText.IndexOf(needle, StringComparison.OrdinalIgnoreCase) > -1) {
                                 int found = cellText.IndexOf(needle, StringComparison.OrdinalIgnoreCase);
@@ -866,7 +866,7 @@ namespace Mushy2 {
 
 
                         htmlBlock.Append("\t" + @"<tr id=""" + path + "/" + key + "|c" + @""" style=""" + "display:" + childDefaultDisplay + ";" + @"""><td style=""padding-left:14px;"">" + "\n");
-                        htmlBlock.Append(HTMLBlockAdder(path + "/" + key, (object)item.Value, "", forceDisplay, needle, false));
+                        htmlBlock.Append(HTMLBlockAdder(path + "/" + key, item.Value, "", forceDisplay, needle, false));
                         htmlBlock.Append("\t</td></tr>\n");
 
                         htmlBlock.Append("\t</tbody>\n");
@@ -1204,13 +1204,13 @@ namespace Mushy2 {
             if (saveFileDialog.ShowDialog() == DialogResult.OK) {
                 switch (tabControl1.SelectedIndex) {
                     case 0:
-                        System.IO.File.WriteAllText(saveFileDialog.FileName, webTreeView.DocumentText.ToString());
+                        System.IO.File.WriteAllText(saveFileDialog.FileName, webTreeView.DocumentText);
                         break;
                     case 1:
-                        System.IO.File.WriteAllText(saveFileDialog.FileName, webXML.DocumentText.ToString());
+                        System.IO.File.WriteAllText(saveFileDialog.FileName, webXML.DocumentText);
                         break;
                     case 2:
-                        System.IO.File.WriteAllText(saveFileDialog.FileName, webHexView.DocumentText.ToString());
+                        System.IO.File.WriteAllText(saveFileDialog.FileName, webHexView.DocumentText);
                         break;
                 }
             }
@@ -1242,13 +1242,13 @@ namespace Mushy2 {
             if (saveFileDialog.ShowDialog() == DialogResult.OK) {
                 switch (tabControl1.SelectedIndex) {
                     case 0:
-                        System.IO.File.WriteAllText(saveFileDialog.FileName, webTreeView.DocumentText.ToString());
+                        System.IO.File.WriteAllText(saveFileDialog.FileName, webTreeView.DocumentText);
                         break;
                     case 1:
-                        System.IO.File.WriteAllText(saveFileDialog.FileName, webXML.DocumentText.ToString());
+                        System.IO.File.WriteAllText(saveFileDialog.FileName, webXML.DocumentText);
                         break;
                     case 2:
-                        System.IO.File.WriteAllText(saveFileDialog.FileName, webHexView.DocumentText.ToString());
+                        System.IO.File.WriteAllText(saveFileDialog.FileName, webHexView.DocumentText);
                         break;
                 }
             }
