@@ -365,8 +365,8 @@ namespace Mushy2 {
                 xml.Append("</td>" + "\n");
                 
                 /*We need another build to track the orginal ASCII*/
-                StringBuilder asciiOutput1 = new StringBuilder();
-                StringBuilder asciiOutput2 = new StringBuilder();
+                StringBuilder hexColumn = new StringBuilder();
+                StringBuilder asciiColumn = new StringBuilder();
 
                 /*Pass over each line (48 chars) and process it to ASCII then push it to our StringBuilders to display in HTML*/
                 foreach (string chunk in lines) {
@@ -390,14 +390,14 @@ namespace Mushy2 {
                             ascii = ascii + ((char)val).ToString();
                         }
                     }
-                    asciiOutput1.Append(chunk.Trim() + "<br>" + "\n");
-                    asciiOutput2.Append(ascii.Replace("<", "&lt").Trim() + "<br>" + "\n");
+                    hexColumn.Append(chunk.Trim() + "<br>" + "\n");
+                    asciiColumn.Append(ascii.Replace("<", "&lt").Trim() + "<br>" + "\n");
                 }
 
                 /*Append our tables to the XML */
                 xmlTabCount++;
-                xml.Append("<td style='padding-right:5px; white-space: nowrap;'>\n" + asciiOutput1.ToString() + "\n</td>");
-                xml.Append("<td style='border-left:thin solid #DDDDDD; padding-left:20px; white-space: nowrap;'>\n" + asciiOutput2.ToString() + "\n</td>");
+                xml.Append("<td style='padding-right:5px; white-space: nowrap;'>\n" + hexColumn.ToString() + "\n</td>");
+                xml.Append("<td style='border-left:thin solid #DDDDDD; padding-left:20px; white-space: nowrap;'>\n" + asciiColumn.ToString() + "\n</td>");
                 xmlTabCount--;
                 xml.Append("</tr>" + "\n");
                 xmlTabCount--;
@@ -716,10 +716,10 @@ namespace Mushy2 {
                     htmlBlock.Append("\t\t\t" + "<tr>"
                         + "<td id=\"" + path + "/" + i.ToString() + "\" >");
          
-                    var uidPair = type.GetMethod("FindKey").Invoke(instance, new object[] { Uri.UnescapeDataString(currentPath.TrimStart('/').Replace("/", @"\")), false });
-                    if (uidPair != null) {
+                    var uidObject = type.GetMethod("FindKey").Invoke(instance, new object[] { Uri.UnescapeDataString(currentPath.TrimStart('/').Replace("/", @"\")), false });
+                    if (uidObject != null) {
                         embeddingPaths.Add(currentPath);
-                        htmlBlock.Append(HTMLBlockAdder(currentPath, uidPair, defaultDisplay, forceDisplay, needle, isList));
+                        htmlBlock.Append(HTMLBlockAdder(currentPath, uidObject, defaultDisplay, forceDisplay, needle, isList));
                         embeddingPaths.Remove(currentPath);
                     }
 
@@ -1043,12 +1043,12 @@ namespace Mushy2 {
             pnlFloatingPanel.Visible = false;
         }
 
-        private string HexViewBytes(byte[] keyObject) {
+        private string HexViewBytes(byte[] data) {
 
             /*Build the HTML for the hex view*/
             StringBuilder htmlBuilder = new StringBuilder();
 
-            string hexOutput = BitConverter.ToString(keyObject).Replace("-", " ");
+            string hexOutput = BitConverter.ToString(data).Replace("-", " ");
             hexOutput = Regex.Replace(hexOutput, @".{48}", "$0\n");
             string[] lines = hexOutput.Split('\n');
 
@@ -1057,8 +1057,8 @@ namespace Mushy2 {
             htmlBuilder.Append("<tr>" + "\n");
             htmlBuilder.Append("<td style='border:none; white-space: nowrap;'>" + "\n");
             htmlBuilder.Append("</td>" + "\n");
-            StringBuilder asciiOutput1 = new StringBuilder();
-            StringBuilder asciiOutput2 = new StringBuilder();
+            StringBuilder hexColumn = new StringBuilder();
+            StringBuilder asciiColumn = new StringBuilder();
 
             /*Create a second table of ASCII and add both columns to the HTML*/
             foreach (string chunk in lines) {
@@ -1083,18 +1083,18 @@ namespace Mushy2 {
                         ascii = ascii + ((char)val).ToString();
                     }
                 }
-                asciiOutput1.Append(chunk.Trim() + "<br>" + "\n");
-                asciiOutput2.Append(ascii.Replace("<", "&lt").Trim() + "<br>" + "\n");
+                hexColumn.Append(chunk.Trim() + "<br>" + "\n");
+                asciiColumn.Append(ascii.Replace("<", "&lt").Trim() + "<br>" + "\n");
             }
-            htmlBuilder.Append("<td style='padding-right:5px; white-space: nowrap;'>\n" + asciiOutput1.ToString() + "\n</td>");
-            htmlBuilder.Append("<td style='border-left:thin solid #DDDDDD; padding-left:20px; white-space: nowrap;'>\n" + asciiOutput2.ToString() + "\n</td>");
+            htmlBuilder.Append("<td style='padding-right:5px; white-space: nowrap;'>\n" + hexColumn.ToString() + "\n</td>");
+            htmlBuilder.Append("<td style='border-left:thin solid #DDDDDD; padding-left:20px; white-space: nowrap;'>\n" + asciiColumn.ToString() + "\n</td>");
             htmlBuilder.Append("</tr>" + "\n");
             
             /*Imageview*/
-            if(asciiOutput2.ToString().Contains("PNG")) {
-                htmlBuilder.Append("<tr><td style=\"border-top:solid thin #DDDDDD; word-break:break-all;\" colspan=\"3\">" + CreateBase64Image(keyObject) + "</td></tr>\n");
+            if(asciiColumn.ToString().Contains("PNG")) {
+                htmlBuilder.Append("<tr><td style=\"border-top:solid thin #DDDDDD; word-break:break-all;\" colspan=\"3\">" + CreateBase64Image(data) + "</td></tr>\n");
             } else {
-                htmlBuilder.Append("<tr><td style=\"border-top:solid thin #DDDDDD; word-break:break-all;\" colspan=\"3\">" + WebUtility.HtmlEncode(Encoding.UTF8.GetString(keyObject)) + "</td></tr>\n");
+                htmlBuilder.Append("<tr><td style=\"border-top:solid thin #DDDDDD; word-break:break-all;\" colspan=\"3\">" + WebUtility.HtmlEncode(Encoding.UTF8.GetString(data)) + "</td></tr>\n");
             }
             
             htmlBuilder.Append("</tbody>" + "\n");
